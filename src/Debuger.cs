@@ -176,7 +176,7 @@ public static class Debuger
         {
             mSwLog.Close();
         }
-        DirectoryInfo TheFolder = new DirectoryInfo(LogTextPath);
+        DirectoryInfo TheFolder = new DirectoryInfo(dirPath);
         FileInfo[] TheFileInfo = null;
 
         if (TheFolder.Exists)

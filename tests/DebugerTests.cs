@@ -9,6 +9,11 @@ using Xunit;
 /// </summary>
 public class DebugerTests
 {
+    /// <summary>
+    /// 日志文件名 yyyy_MM_dd HH_mm_ss.txt
+    /// </summary>
+    private const string LogFileName = @"/\d{4}_\d\d_\d\d \d\d_\d\d_\d\d\.txt$";
+
     private readonly List<string> received = new List<string>();
 
     public DebugerTests()
@@ -79,8 +84,26 @@ public class DebugerTests
         Debuger.LogError("释放后");
 
         string file = Assert.Single(Directory.GetFiles(dir + "/log"));
-        Assert.Matches(@"/\d{4}_\d\d_\d\d \d\d_\d\d_\d\d\.txt$", file);
+        Assert.Matches(LogFileName, file);
         string entry = @"\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\nError:出错N\n\n +at Debuger\.LogError[\s\S]+?\n-{39}\n";
         Assert.Matches("^" + entry.Replace("N", "1") + entry.Replace("N", "2") + "$", File.ReadAllText(file));
+    }
+
+    [Fact]
+    public void ClearAll只删除旧的日志文件()
+    {
+        string dir = Directory.CreateTempSubdirectory("debuger").FullName;
+        File.WriteAllText(dir + "/save.dat", "");
+        Debuger.InitLogText(dir);
+        //还没有log目录时什么也不做
+        Debuger.ClearAll();
+        Directory.CreateDirectory(dir + "/log");
+        File.WriteAllText(dir + "/log/old.txt", "");
+        Debuger.OpenWrite(true);
+        Debuger.ClearAll();
+        Debuger.DisposeLog();
+
+        Assert.True(File.Exists(dir + "/save.dat"));
+        Assert.Matches(LogFileName, Assert.Single(Directory.GetFiles(dir + "/log")));
     }
 }
