@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -48,7 +47,6 @@ public class DebugerTests
             Debuger.LogError("g", layer);
             Debuger.LogError("h", context, layer);
         }
-        Assert.Equal(8, received.Count);
         Assert.Equal(new[] { "Log", "Log", "Log", "Log", "Warning", "Warning", "Error", "Error" },
             received.ConvertAll(_item => _item.Split(':')[0]));
     }
