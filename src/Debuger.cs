@@ -38,7 +38,7 @@ public static class Debuger
     /// <summary>
     /// 日志输出
     /// </summary>
-    /// <param name="messate">内容</param>
+    /// <param name="message">内容</param>
     /// <param name="_layer">内容所属层级0-31</param>
 
     public static void Log(object message, int _layer = 0)
@@ -53,7 +53,7 @@ public static class Debuger
     /// <summary>
     /// 日志输出(带有颜色)
     /// </summary>
-    /// <param name="messate">内容</param>
+    /// <param name="message">内容</param>
     /// <param name="_color">颜色</param>
     /// <param name="_layer">层级</param>
     public static void Log(object message, Color _color, int _layer = 0)
@@ -69,7 +69,7 @@ public static class Debuger
     /// <summary>
     /// 日志输出 加入点击跳转
     /// </summary>
-    /// <param name="messate">内容</param>
+    /// <param name="message">内容</param>
     /// <param name="context">跳转对象</param>
     public static void Log(object message, Object context, int _layer = 0)
     {
@@ -82,7 +82,7 @@ public static class Debuger
     /// <summary>
     /// 日志输出 加入点击跳转带有颜色输出
     /// </summary>
-    /// <param name="messate">内容</param>
+    /// <param name="message">内容</param>
     /// <param name="context">跳转对象</param>
     /// <param name="_color">颜色</param>
     public static void Log(object message, Object context, Color _color, int _layer = 0)
@@ -95,12 +95,12 @@ public static class Debuger
         }
     }
 
-    //------------LogWraning
+    //------------LogWarning
 
     /// <summary>
     /// 警告
     /// </summary>
-    /// <param name="messate">内容</param>
+    /// <param name="message">内容</param>
     /// <param name="_layer">层级</param>
     public static void LogWarning(object message, int _layer = 0)
     {
@@ -113,7 +113,7 @@ public static class Debuger
     /// <summary>
     /// 警告　带跳转
     /// </summary>
-    /// <param name="messate">内容</param>
+    /// <param name="message">内容</param>
     /// <param name="context">跳转对象</param>
     public static void LogWarning(object message, Object context, int _layer = 0)
     {
@@ -129,7 +129,7 @@ public static class Debuger
     /// <summary>
     /// 错误
     /// </summary>
-    /// <param name="messate">内容</param>
+    /// <param name="message">内容</param>
     /// <param name="_layer">层级</param>
     public static void LogError(object message, int _layer = 0)
     {
@@ -142,7 +142,7 @@ public static class Debuger
     /// <summary>
     /// 错误 带跳转
     /// </summary>
-    /// <param name="messate">内容</param>
+    /// <param name="message">内容</param>
     /// <param name="context">跳转对象</param>
     public static void LogError(object message, Object context, int _layer = 0)
     {
